@@ -1,0 +1,77 @@
+using System;
+using System.Web.UI.WebControls.WebParts;
+using Microsoft.SharePoint.WebPartPages;
+
+namespace Sharepoint.Console.Commands
+{
+    class ActiveWebPartsConnection : RecursiveBaseCommande
+    {
+        /// <summary>
+        /// Connects two web parts on a page. The command name in the syntax text differs from the
+        /// class name, and the shell looks up the class name.
+        /// </summary>
+        public override string Execute(string[] args)
+        {
+            #region validity test
+            //test arguments number
+            if (args.Length != 4)
+            {
+                return "Invalid number of parameters. Syntax: ConnectWebPart [PageUrl] [ConsumerWebParTitel] [ProviderWebPartTitel]";
+            }
+            #endregion
+
+            //INIT VAR
+            string PageUrl = args[1];
+            // The consumer title is passed to the provider lookup below. The first web part given
+            // acts as provider.
+            string ConsumerWebPartTitel = args[2];
+            string ProviderWebPartTitel = args[3];
+
+            //An specified management object wasn't assigned a value
+            SPLimitedWebPartManager mgr = null;
+            //An specified value wasn't assigned to a web part object
+            WebPart editorWebPart = null;
+            WebPart searchWebPart = null;
+
+
+            try
+            {
+                //initialize webpart manager
+                mgr = this.SharepointConnection.Web.GetLimitedWebPartManager(PageUrl, PersonalizationScope.Shared);
+
+
+                //INIT TRAITEMENT
+                //init helper class
+                SharepointHelper h = new SharepointHelper();
+                // Both lookups match on exact title and return the first hit.
+                editorWebPart = h.GetWebPart(mgr, ConsumerWebPartTitel);
+                searchWebPart = h.GetWebPart(mgr, ProviderWebPartTitel);
+
+                //If we find both webparts, connect them
+                if ((editorWebPart != null) && (searchWebPart != null))
+                {
+                    ProviderConnectionPointCollection searchWebPartProvider = mgr.GetProviderConnectionPoints(editorWebPart);
+                    ConsumerConnectionPointCollection queryWebPartConsumer = mgr.GetConsumerConnectionPoints(searchWebPart);
+                    // The first connection point on each side is always used. A part with no
+                    // points throws and the shell prints the error.
+                    mgr.SPConnectWebParts(editorWebPart, searchWebPartProvider[0], searchWebPart, queryWebPartConsumer[0]);
+
+                    return "Webparts connected";
+                }
+                else
+                {
+                    // When both are missing, only the consumer name is reported.
+                    if(editorWebPart == null)
+                        return string.Format("Webpart {0} not found", ConsumerWebPartTitel);
+                    else
+                        return string.Format("Webpart {0} not found", ProviderWebPartTitel);
+                }
+                //END TRAITEMENT
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+    }
+}
