@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SharepointConsole.Sharepoint;
 using Microsoft.SharePoint;
 using Sharepoint.Console.Commands;
 

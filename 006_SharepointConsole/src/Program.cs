@@ -26,7 +26,7 @@ namespace Sharepoint.Console
         private static List<Assembly> plugins = new List<Assembly>();
         /// <summary>
         /// With one argument, runs that file as a script first, then enters the interactive loop.
-        /// An exit inside the script does not end the loop.
+        /// An exit inside the script ends the program.
         /// </summary>
         static void Main(string[] args)
         {
@@ -48,7 +48,7 @@ namespace Sharepoint.Console
 
                     if (args.Length == 1)
                     {
-                        run(string.Format("Run {0}", args[0]), sharepointConnection);
+                        notExitRequested = !run(string.Format("Run {0}", args[0]), sharepointConnection);
                     }
 
                     while (notExitRequested)
@@ -74,8 +74,7 @@ namespace Sharepoint.Console
         {
             // CodeBase is a URI, so it is converted to a local path before the plugin folder is
             // appended.
-            string location = Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase);
-            location = new Uri(location).LocalPath;
+            string location = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath);
 
             // A missing plugin folder throws here and ends the shell.
             foreach (var f in System.IO.Directory.GetFiles(string.Format("{0}\\plugin", location), "*.dll"))
@@ -207,18 +206,17 @@ namespace Sharepoint.Console
             executeCommand(conn, args);
 
             //We execute the command in child webs
-            isRecursing = true;
             // Requires a current web. Without one this throws a null reference.
             foreach (Microsoft.SharePoint.SPWeb web in conn.Web.GetSubwebsForCurrentUser())
             {
+                // Set again for each subweb, since a nested call clears it on return.
+                isRecursing = true;
                 Connection recursiveConn = new Connection();
                 recursiveConn.Site = web.Site;
                 recursiveConn.Web = web;
 
                 run(cmdString, recursiveConn);
             }
-            // Nested calls set this to false on return, so commands at the outer level after a
-            // nested call run with recursion unchecked.
             isRecursing = false;
         }
 
@@ -305,6 +303,7 @@ namespace Sharepoint.Console
                 else
                 {
                     tempCmdString.Append(cmdString.Substring(nextDoubleQuote).Replace(" ", SPACE_REPLACEMENT_VALUE)); 
+                    nextDoubleQuote = cmdString.Length;
                 }
             }
 
@@ -381,10 +380,11 @@ namespace Sharepoint.Console
 
         private static Type getTypeFromAddIns(string[] cmdArgs, Type cmdType)
         {
-            // Plug-ins are searched in load order and the first match wins.
+            // Plug-ins are searched in load order and the first match wins. A command class may
+            // be in any namespace of its add-in.
             foreach (Assembly assembly in plugins)
             {
-                cmdType = assembly.GetType(string.Format("Sharepoint.Console.Commands.{0}", cmdArgs[0]), false, true);
+                cmdType = assembly.GetTypes().FirstOrDefault(t => string.Equals(t.Name, cmdArgs[0], StringComparison.OrdinalIgnoreCase));
 
                 if (cmdType != null)
                     return cmdType;

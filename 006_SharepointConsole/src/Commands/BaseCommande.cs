@@ -32,12 +32,17 @@ namespace Sharepoint.Console.Commands
 
         public abstract string Execute(string[] args);
 
-        public string ShortHelp
+        public virtual string ShortHelp
         {
             get { return "Help not available"; }
         }
 
-        public string LongHelp
+        public virtual string LongHelp
+        {
+            get { return "Help not available"; }
+        }
+
+        public virtual string Syntax
         {
             get { return "Help not available"; }
         }

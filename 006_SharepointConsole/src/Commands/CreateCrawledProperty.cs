@@ -1,5 +1,4 @@
 using System;
-using Microsoft.SharePoint.Administration;
 using Microsoft.Office.Server.Search;
 using Microsoft.Office.Server.Search.Administration;
 

@@ -1,0 +1,86 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Xml.Linq;
+
+namespace Sharepoint.Console.Tests
+{
+    /// <summary>
+    /// Starts bin/SharepointConsole.exe as the README does, on a farm file written to a temp folder.
+    /// </summary>
+    internal sealed class Shell
+    {
+        public const string SiteId = "11111111-0000-0000-0000-000000000001";
+        public const string RootWebId = "22222222-0000-0000-0000-000000000001";
+        public const string TeamWebId = "22222222-0000-0000-0000-000000000002";
+        public const string DocsWebId = "22222222-0000-0000-0000-000000000003";
+        public const string ProjectsWebId = "22222222-0000-0000-0000-000000000004";
+
+        private const string SampleFarm =
+@"<Farm>
+  <Site Url='http://intranet' ID='" + SiteId + @"'>
+    <Web Url='http://intranet' ID='" + RootWebId + @"'>
+      <Web Url='http://intranet/team' ID='" + TeamWebId + @"'>
+        <Web Url='http://intranet/team/docs' ID='" + DocsWebId + @"' />
+      </Web>
+      <Web Url='http://intranet/projects' ID='" + ProjectsWebId + @"' />
+    </Web>
+  </Site>
+</Farm>";
+
+        private static readonly string bin = findBin(AppDomain.CurrentDomain.BaseDirectory);
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "spconsole-" + Guid.NewGuid());
+        public readonly string FarmPath;
+
+        public Shell()
+        {
+            Directory.CreateDirectory(Folder);
+            FarmPath = Path.Combine(Folder, "farm.xml");
+            File.WriteAllText(FarmPath, SampleFarm);
+        }
+
+        public XDocument Farm
+        {
+            get { return XDocument.Load(FarmPath); }
+        }
+
+        public string WriteFile(string name, string text)
+        {
+            string path = Path.Combine(Folder, name);
+            File.WriteAllText(path, text);
+            return path;
+        }
+
+        /// <summary>
+        /// Types the lines on standard input, with an optional script as the program's argument,
+        /// and returns all that is printed.
+        /// </summary>
+        public string Run(string input, string script = null)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Path.Combine(bin, "SharepointConsole.exe") + "\"" + (script == null ? "" : " \"" + script + "\""));
+            info.UseShellExecute = false;
+            info.RedirectStandardInput = true;
+            info.RedirectStandardOutput = true;
+            info.WorkingDirectory = Folder;
+            info.EnvironmentVariables["MONO_IOMAP"] = "all";
+            info.EnvironmentVariables["SHAREPOINT_FARM"] = FarmPath;
+            using (Process process = Process.Start(info))
+            {
+                process.StandardInput.Write(input);
+                process.StandardInput.Close();
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return output;
+            }
+        }
+
+        private static string findBin(string folder)
+        {
+            while (!File.Exists(Path.Combine(folder, "bin", "SharepointConsole.exe")))
+            {
+                folder = Path.GetDirectoryName(folder.TrimEnd('/'));
+            }
+            return Path.Combine(folder, "bin");
+        }
+    }
+}
