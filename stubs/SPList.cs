@@ -4,6 +4,9 @@ using System.Xml.Linq;
 
 namespace Microsoft.SharePoint
 {
+    /// <summary>
+    /// A List element of the farm file, with its View and ContentType elements.
+    /// </summary>
     public class SPList
     {
         private XElement element;
@@ -15,50 +18,132 @@ namespace Microsoft.SharePoint
 
         public SPViewCollection Views
         {
-            get { throw new NotImplementedException(); }
+            get { return new SPViewCollection(this.element); }
         }
 
         public SPContentTypeCollection ContentTypes
         {
-            get { throw new NotImplementedException(); }
+            get { return new SPContentTypeCollection(this.element); }
         }
     }
 
     public class SPViewCollection
     {
+        private XElement list;
+
+        internal SPViewCollection(XElement list)
+        {
+            this.list = list;
+        }
+
+        /// <summary>
+        /// Throws ArgumentException for an unknown name.
+        /// </summary>
         public SPView this[string strViewName]
         {
-            get { throw new NotImplementedException(); }
+            get
+            {
+                foreach (XElement view in this.list.Elements("View"))
+                {
+                    if (Farm.Is(view, "Name", strViewName))
+                    {
+                        return new SPView(view);
+                    }
+                }
+                throw new ArgumentException();
+            }
         }
     }
 
     public class SPView
     {
-        public bool DefaultView { get; set; }
+        private XElement element;
 
+        internal SPView(XElement element)
+        {
+            this.element = element;
+        }
+
+        public bool DefaultView
+        {
+            get { return (bool)this.element.Attribute("DefaultView"); }
+            set { this.element.SetAttributeValue("DefaultView", value); }
+        }
+
+        /// <summary>
+        /// A default view is the list's only one: the other views lose the flag.
+        /// </summary>
         public void Update()
         {
-            throw new NotImplementedException();
+            if (this.DefaultView)
+            {
+                foreach (XElement view in this.element.Parent.Elements("View"))
+                {
+                    if (view != this.element)
+                    {
+                        view.SetAttributeValue("DefaultView", false);
+                    }
+                }
+            }
+            Farm.Save();
         }
     }
 
     public class SPContentTypeCollection
     {
+        private XElement list;
+
+        internal SPContentTypeCollection(XElement list)
+        {
+            this.list = list;
+        }
+
+        /// <summary>
+        /// Null for an unknown name. Each lookup reaches the same stored content type.
+        /// </summary>
         public SPContentType this[string name]
         {
-            get { throw new NotImplementedException(); }
+            get
+            {
+                foreach (XElement contentType in this.list.Elements("ContentType"))
+                {
+                    if (Farm.Is(contentType, "Name", name))
+                    {
+                        return new SPContentType(contentType);
+                    }
+                }
+                return null;
+            }
         }
     }
 
     public class SPContentType
     {
-        public string DisplayFormUrl { get; set; }
-        public string EditFormUrl { get; set; }
-        public string NewFormUrl { get; set; }
+        private XElement element;
+
+        internal SPContentType(XElement element)
+        {
+            this.element = element;
+        }
+
+        public string DisplayFormUrl
+        {
+            set { this.element.SetAttributeValue("DisplayFormUrl", value); }
+        }
+
+        public string EditFormUrl
+        {
+            set { this.element.SetAttributeValue("EditFormUrl", value); }
+        }
+
+        public string NewFormUrl
+        {
+            set { this.element.SetAttributeValue("NewFormUrl", value); }
+        }
 
         public void Update()
         {
-            throw new NotImplementedException();
+            Farm.Save();
         }
     }
 }

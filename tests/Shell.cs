@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Xml.Linq;
 
 namespace Sharepoint.Console.Tests
@@ -16,11 +17,21 @@ namespace Sharepoint.Console.Tests
         public const string DocsWebId = "22222222-0000-0000-0000-000000000003";
         public const string ProjectsWebId = "22222222-0000-0000-0000-000000000004";
 
+        private const string TaskList =
+@"<List Url='Lists/Tasks'>
+        <View Name='All Tasks' DefaultView='true' />
+        <View Name='My Tasks' DefaultView='false' />
+        <ContentType Name='Item' DisplayFormUrl='' EditFormUrl='' NewFormUrl='' />
+        <ContentType Name='Task' DisplayFormUrl='' EditFormUrl='' NewFormUrl='' />
+      </List>";
+
         private const string SampleFarm =
 @"<Farm>
   <Site Url='http://intranet' ID='" + SiteId + @"'>
     <Web Url='http://intranet' ID='" + RootWebId + @"'>
+      " + TaskList + @"
       <Web Url='http://intranet/team' ID='" + TeamWebId + @"'>
+        " + TaskList + @"
         <Web Url='http://intranet/team/docs' ID='" + DocsWebId + @"' />
       </Web>
       <Web Url='http://intranet/projects' ID='" + ProjectsWebId + @"' />
@@ -42,6 +53,16 @@ namespace Sharepoint.Console.Tests
         public XDocument Farm
         {
             get { return XDocument.Load(FarmPath); }
+        }
+
+        /// <summary>
+        /// An attribute of the named child element in the web, as the farm file holds it now.
+        /// </summary>
+        public string Read(string webUrl, string element, string name, string attribute)
+        {
+            return Farm.Descendants("Web").First(w => (string)w.Attribute("Url") == webUrl)
+                .Elements("List").Elements(element).First(e => (string)e.Attribute("Name") == name)
+                .Attribute(attribute).Value;
         }
 
         public string WriteFile(string name, string text)
