@@ -16,6 +16,7 @@ namespace Sharepoint.Console.Tests
         public const string TeamWebId = "22222222-0000-0000-0000-000000000002";
         public const string DocsWebId = "22222222-0000-0000-0000-000000000003";
         public const string ProjectsWebId = "22222222-0000-0000-0000-000000000004";
+        private const string Propset = "00130329-0000-0130-c000-000000131346";
 
         private const string TaskList =
 @"<List Url='Lists/Tasks'>
@@ -36,6 +37,17 @@ namespace Sharepoint.Console.Tests
       </Web>
       <Web Url='http://intranet/projects' ID='" + ProjectsWebId + @"' />
     </Web>
+    <Search>
+      <Category Name='SharePoint'>
+        <CrawledProperty Name='ows_Region' Propset='" + Propset + @"' VariantType='31' IsMappedToContents='false' />
+      </Category>
+      <Category Name='Office'>
+        <CrawledProperty Name='Author' Propset='" + Propset + @"' VariantType='31' IsMappedToContents='false' />
+      </Category>
+      <ManagedProperty Name='Region' PID='400' ManagedType='Text'>
+        <Mapping CrawledPropertyName='ows_Region' Propset='" + Propset + @"' VariantType='31' />
+      </ManagedProperty>
+    </Search>
   </Site>
 </Farm>";
 

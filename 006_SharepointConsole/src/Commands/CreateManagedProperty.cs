@@ -9,8 +9,7 @@ namespace Sharepoint.Console.Commands
     class CreateManagedProperty : BaseCommande
     {
         /// <summary>
-        /// Creates a managed property of a named type. The type name is case insensitive and the
-        /// syntax text says AddManagedProperty.
+        /// Creates a managed property of a named type. The type name is case insensitive.
         /// </summary>
         public override string Execute(string[] args)
         {
@@ -18,7 +17,7 @@ namespace Sharepoint.Console.Commands
             //test arguments number
             if (args.Length != 3)
             {
-                return "Invalid number of parameters. Syntax: AddManagedProperty [PropertyName] [PropertyType]";
+                return "Invalid number of parameters. Syntax: CreateManagedProperty [PropertyName] [PropertyType]";
             }
             #endregion
             try
