@@ -10,4 +10,32 @@ namespace System.Web.UI.WebControls.WebParts
     public class ConsumerConnectionPointCollection : List<ConsumerConnectionPoint>
     {
     }
+
+    [AttributeUsage(AttributeTargets.Method)]
+    public class ConnectionProviderAttribute : Attribute
+    {
+        public ConnectionProviderAttribute(string displayName, string id)
+        {
+            this.DisplayName = displayName;
+            this.ID = id;
+        }
+
+        public string DisplayName { get; private set; }
+
+        public string ID { get; private set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Method)]
+    public class ConnectionConsumerAttribute : Attribute
+    {
+        public ConnectionConsumerAttribute(string displayName, string id)
+        {
+            this.DisplayName = displayName;
+            this.ID = id;
+        }
+
+        public string DisplayName { get; private set; }
+
+        public string ID { get; private set; }
+    }
 }

@@ -31,6 +31,10 @@ namespace Sharepoint.Console.Tests
   <Site Url='http://intranet' ID='" + SiteId + @"'>
     <Web Url='http://intranet' ID='" + RootWebId + @"'>
       " + TaskList + @"
+      <Page Url='default.aspx'>
+        <WebPart ID='g_1' Title='Regions' Type='Stubs.WebParts.ProviderWebPart, Microsoft.SharePoint' ZoneID='Left' ZoneIndex='0' />
+        <WebPart ID='g_2' Title='Region Tasks' Type='Stubs.WebParts.ConsumerWebPart, Microsoft.SharePoint' ZoneID='Right' ZoneIndex='0' />
+      </Page>
       <Web Url='http://intranet/team' ID='" + TeamWebId + @"'>
         " + TaskList + @"
         <Web Url='http://intranet/team/docs' ID='" + DocsWebId + @"' />

@@ -7,8 +7,7 @@ namespace Sharepoint.Console.Commands
     class ActiveWebPartsConnection : RecursiveBaseCommande
     {
         /// <summary>
-        /// Connects two web parts on a page. The command name in the syntax text differs from the
-        /// class name, and the shell looks up the class name.
+        /// Connects two web parts on a page.
         /// </summary>
         public override string Execute(string[] args)
         {
@@ -16,14 +15,13 @@ namespace Sharepoint.Console.Commands
             //test arguments number
             if (args.Length != 4)
             {
-                return "Invalid number of parameters. Syntax: ConnectWebPart [PageUrl] [ConsumerWebParTitel] [ProviderWebPartTitel]";
+                return "Invalid number of parameters. Syntax: ActiveWebPartsConnection [PageUrl] [ConsumerWebParTitel] [ProviderWebPartTitel]";
             }
             #endregion
 
             //INIT VAR
             string PageUrl = args[1];
-            // The consumer title is passed to the provider lookup below. The first web part given
-            // acts as provider.
+            // The first web part given is the consumer, the second the provider.
             string ConsumerWebPartTitel = args[2];
             string ProviderWebPartTitel = args[3];
 
@@ -50,11 +48,11 @@ namespace Sharepoint.Console.Commands
                 //If we find both webparts, connect them
                 if ((editorWebPart != null) && (searchWebPart != null))
                 {
-                    ProviderConnectionPointCollection searchWebPartProvider = mgr.GetProviderConnectionPoints(editorWebPart);
-                    ConsumerConnectionPointCollection queryWebPartConsumer = mgr.GetConsumerConnectionPoints(searchWebPart);
+                    ProviderConnectionPointCollection searchWebPartProvider = mgr.GetProviderConnectionPoints(searchWebPart);
+                    ConsumerConnectionPointCollection queryWebPartConsumer = mgr.GetConsumerConnectionPoints(editorWebPart);
                     // The first connection point on each side is always used. A part with no
                     // points throws and the shell prints the error.
-                    mgr.SPConnectWebParts(editorWebPart, searchWebPartProvider[0], searchWebPart, queryWebPartConsumer[0]);
+                    mgr.SPConnectWebParts(searchWebPart, searchWebPartProvider[0], editorWebPart, queryWebPartConsumer[0]);
 
                     return "Webparts connected";
                 }
