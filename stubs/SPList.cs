@@ -1,5 +1,6 @@
 // Stand-in for SharePoint's server object model, which no registry serves (see the README).
 using System;
+using System.Linq;
 using System.Xml.Linq;
 
 namespace Microsoft.SharePoint
@@ -43,14 +44,12 @@ namespace Microsoft.SharePoint
         {
             get
             {
-                foreach (XElement view in this.list.Elements("View"))
+                XElement view = this.list.Elements("View").FirstOrDefault(v => Farm.Is(v, "Name", strViewName));
+                if (view == null)
                 {
-                    if (Farm.Is(view, "Name", strViewName))
-                    {
-                        return new SPView(view);
-                    }
+                    throw new ArgumentException();
                 }
-                throw new ArgumentException();
+                return new SPView(view);
             }
         }
     }
@@ -105,14 +104,8 @@ namespace Microsoft.SharePoint
         {
             get
             {
-                foreach (XElement contentType in this.list.Elements("ContentType"))
-                {
-                    if (Farm.Is(contentType, "Name", name))
-                    {
-                        return new SPContentType(contentType);
-                    }
-                }
-                return null;
+                XElement contentType = this.list.Elements("ContentType").FirstOrDefault(c => Farm.Is(c, "Name", name));
+                return contentType == null ? null : new SPContentType(contentType);
             }
         }
     }
