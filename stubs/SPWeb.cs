@@ -67,7 +67,7 @@ namespace Microsoft.SharePoint
             {
                 throw new FileNotFoundException(string.Format("The page {0} could not be found.", pageUrl));
             }
-            return new SPLimitedWebPartManager(page);
+            return new SPLimitedWebPartManager(page, new SPWeb(this.site, this.element));
         }
 
         public void Dispose()

@@ -12,18 +12,32 @@ namespace Microsoft.SharePoint.WebPartPages
     /// <summary>
     /// The web parts of a Page element of the farm file, and the connections between them.
     /// </summary>
-    public class SPLimitedWebPartManager
+    public class SPLimitedWebPartManager : IDisposable
     {
         private static readonly XNamespace dwp = "http://schemas.microsoft.com/WebPart/v2";
         private XElement page;
+        private SPWeb web;
         /// <summary>
         /// The definitions that ImportWebPart read, for AddWebPart without a zone.
         /// </summary>
         private Dictionary<WebPart, XElement> imported = new Dictionary<WebPart, XElement>();
 
-        internal SPLimitedWebPartManager(XElement page)
+        internal SPLimitedWebPartManager(XElement page, SPWeb web)
         {
             this.page = page;
+            this.web = web;
+        }
+
+        /// <summary>
+        /// The manager's own web object, which its caller releases.
+        /// </summary>
+        public SPWeb Web
+        {
+            get { return this.web; }
+        }
+
+        public void Dispose()
+        {
         }
 
         /// <summary>

@@ -85,6 +85,14 @@ namespace Sharepoint.Console.WebParts
             {
                 throw ex;
             }
+            finally
+            {
+                if (wpm != null)
+                {
+                    wpm.Web.Dispose();
+                    wpm.Dispose();
+                }
+            }
         }
 
 

@@ -46,11 +46,12 @@ namespace Sharepoint.Console.WebParts
                 wpm = SharepointConnection.Web.GetLimitedWebPartManager(page, PersonalizationScope.Shared);
 
                 // read xml
-                XmlReader reader = XmlReader.Create(xmldefinitionfile);
-                // On failure ImportWebPart returns null and puts the reason in errorText, which is
-                // returned to the caller as the result.
-                webPart = wpm.ImportWebPart(reader, out errorText);
-                reader.Close();
+                using (XmlReader reader = XmlReader.Create(xmldefinitionfile))
+                {
+                    // On failure ImportWebPart returns null and puts the reason in errorText, which
+                    // is returned to the caller as the result.
+                    webPart = wpm.ImportWebPart(reader, out errorText);
+                }
 
                 if (webPart != null)
                 {
@@ -79,6 +80,14 @@ namespace Sharepoint.Console.WebParts
             catch (Exception ex)
             {
                 throw ex;
+            }
+            finally
+            {
+                if (wpm != null)
+                {
+                    wpm.Web.Dispose();
+                    wpm.Dispose();
+                }
             }
         }
 

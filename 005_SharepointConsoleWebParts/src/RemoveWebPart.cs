@@ -65,6 +65,14 @@ namespace Sharepoint.Console.WebParts
             {
                 throw ex;
             }
+            finally
+            {
+                if (wpm != null)
+                {
+                    wpm.Web.Dispose();
+                    wpm.Dispose();
+                }
+            }
         }
 
 

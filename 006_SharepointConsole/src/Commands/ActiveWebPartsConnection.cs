@@ -70,6 +70,14 @@ namespace Sharepoint.Console.Commands
             {
                 throw ex;
             }
+            finally
+            {
+                if (mgr != null)
+                {
+                    mgr.Web.Dispose();
+                    mgr.Dispose();
+                }
+            }
         }
     }
 }

@@ -39,11 +39,12 @@ namespace Sharepoint.Console.Commands
                 mgr = this.SharepointConnection.Web.GetLimitedWebPartManager(PageUrl, PersonalizationScope.Shared);
 
                 //INIT TRAITEMENT
-                XmlReader reader = XmlReader.Create(pathToDwpFile);
-                // When the import fails it returns null and fills errorMessage, which becomes the
-                // result.
-                wp = mgr.ImportWebPart(reader, out errorMessage);
-                reader.Close();
+                using (XmlReader reader = XmlReader.Create(pathToDwpFile))
+                {
+                    // When the import fails it returns null and fills errorMessage, which becomes
+                    // the result.
+                    wp = mgr.ImportWebPart(reader, out errorMessage);
+                }
 
 
                 //check if the webpart can be loaded and added to the page
@@ -78,6 +79,14 @@ namespace Sharepoint.Console.Commands
             catch (Exception ex)
             {
                 throw ex;
+            }
+            finally
+            {
+                if (mgr != null)
+                {
+                    mgr.Web.Dispose();
+                    mgr.Dispose();
+                }
             }
         }
     }

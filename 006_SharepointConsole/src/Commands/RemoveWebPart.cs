@@ -60,6 +60,14 @@ namespace Sharepoint.Console.Commands
             {
                 throw ex;
             }
+            finally
+            {
+                if (mgr != null)
+                {
+                    mgr.Web.Dispose();
+                    mgr.Dispose();
+                }
+            }
         }
 
         #endregion
