@@ -58,6 +58,10 @@ namespace Sharepoint.Console.Tests
         private static readonly string bin = findBin(AppDomain.CurrentDomain.BaseDirectory);
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "spconsole-" + Guid.NewGuid());
         public readonly string FarmPath;
+        /// <summary>
+        /// The folder the shell starts from.
+        /// </summary>
+        public string ShellFolder = bin;
 
         public Shell()
         {
@@ -94,7 +98,7 @@ namespace Sharepoint.Console.Tests
         /// </summary>
         public string Run(string input, string script = null)
         {
-            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Path.Combine(bin, "SharepointConsole.exe") + "\"" + (script == null ? "" : " \"" + script + "\""));
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Path.Combine(ShellFolder, "SharepointConsole.exe") + "\"" + (script == null ? "" : " \"" + script + "\""));
             info.UseShellExecute = false;
             info.RedirectStandardInput = true;
             info.RedirectStandardOutput = true;

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -5,7 +6,6 @@ namespace Sharepoint.Console.Tests
 {
     /// <summary>
     /// The shell's own jobs: start, scripts, prompt, recursion, quoting, connection and add-ins.
-    /// An input that doesn't end with exit makes the shell fail with "Unknow error".
     /// </summary>
     public class ShellTests
     {
@@ -22,6 +22,24 @@ namespace Sharepoint.Console.Tests
             Assert.StartsWith("Sharepoint Console Version", output);
             Assert.Equal(5, count(output, "loading "));
             Assert.EndsWith("Sharepoint>", output);
+        }
+
+        [Fact]
+        public void StartWithoutPluginFolderRunsTheBuiltInCommands()
+        {
+            Shell shell = new Shell();
+            string folder = Path.Combine(shell.Folder, "app");
+            Directory.CreateDirectory(folder);
+            foreach (string file in new[] { "SharepointConsole.exe", "Microsoft.SharePoint.dll" })
+            {
+                File.Copy(Path.Combine(shell.ShellFolder, file), Path.Combine(folder, file));
+            }
+            shell.ShellFolder = folder;
+
+            string output = shell.Run("Connect http://intranet\nDemoAddIn\nexit\n");
+
+            Assert.DoesNotContain("loading ", output);
+            Assert.Contains("Connected to http://intranet\nSharepoint>Invalid command", output);
         }
 
         [Fact]
@@ -50,7 +68,10 @@ namespace Sharepoint.Console.Tests
         [Fact]
         public void RecursiveRunsInEverySubwebAndRefusesNonRecursiveCommands()
         {
-            string output = new Shell().Run("Connect http://intranet\nrecursive GetActiveWebGuid\nrecursive GetActiveSiteGuid\nexit\n");
+            string output = new Shell().Run("recursive\nrecursive GetActiveWebGuid\nConnect http://intranet\nrecursive GetActiveWebGuid\nrecursive GetActiveSiteGuid\nexit\n");
+
+            // Without a command or a connection, the shell goes on to the next line.
+            Assert.Contains("Invalid command\nSharepoint>Not connected\nSharepoint>Connected", output);
 
             foreach (string id in new[] { Shell.RootWebId, Shell.TeamWebId, Shell.DocsWebId, Shell.ProjectsWebId })
             {

@@ -76,7 +76,9 @@ namespace Sharepoint.Console
             // appended.
             string location = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath);
 
-            // A missing plugin folder throws here and ends the shell.
+            // Without a plugin folder the shell runs with its built-in commands only.
+            if (!System.IO.Directory.Exists(string.Format("{0}\\plugin", location)))
+                return;
             foreach (var f in System.IO.Directory.GetFiles(string.Format("{0}\\plugin", location), "*.dll"))
             {
                 System.Console.WriteLine(string.Format("loading {0}", f));
@@ -129,9 +131,8 @@ namespace Sharepoint.Console
             // Clears the flag in case an earlier recursion threw before resetting it.
             isRecursing = false;
             string cmdString = System.Console.ReadLine();
-            // At the end of input ReadLine returns null, and splitting that throws into the fatal
-            // handler.
-            notExitResuested = !run(cmdString, sharepointConnection);
+            // At the end of input ReadLine returns null, which ends the loop as exit does.
+            notExitResuested = (cmdString != null) && !run(cmdString, sharepointConnection);
 
             return cmdString;
         }
@@ -202,11 +203,18 @@ namespace Sharepoint.Console
             }
             #endregion
 
+            if (args.Length == 0)
+            {
+                System.Console.WriteLine("Invalid command");
+                return;
+            }
+
             //Execute the command in current context
             executeCommand(conn, args);
 
-            //We execute the command in child webs
-            // Requires a current web. Without one this throws a null reference.
+            //We execute the command in child webs, which need a current web
+            if (conn.Web == null)
+                return;
             foreach (Microsoft.SharePoint.SPWeb web in conn.Web.GetSubwebsForCurrentUser())
             {
                 // Set again for each subweb, since a nested call clears it on return.
@@ -216,6 +224,8 @@ namespace Sharepoint.Console
                 recursiveConn.Web = web;
 
                 run(cmdString, recursiveConn);
+                // The site is the one of the current connection, so only the subweb is released.
+                web.Dispose();
             }
             isRecursing = false;
         }
@@ -428,7 +438,7 @@ namespace Sharepoint.Console
             {
                 if (System.IO.File.Exists(cmdArgs[1]))
                 {
-                    FileStream fs = new FileStream(cmdArgs[1], FileMode.Open);
+                    FileStream fs = new FileStream(cmdArgs[1], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                     StreamReader sr = new StreamReader(fs);
 
                     while (!exitResquested && !endOfFileReach)

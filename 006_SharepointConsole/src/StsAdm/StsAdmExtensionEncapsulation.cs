@@ -11,8 +11,8 @@ namespace Sharepoint.Console.StsAdm
         private string cmdName;
 
         /// <summary>
-        /// The name is kept only for the help lookup; recursive sets whether the base command
-        /// allows recursion.
+        /// The name is passed to Run and to the help lookup; recursive sets whether the base
+        /// command allows recursion.
         /// </summary>
         public StsAdmExtensionEncapsulation(string name, object cmd, bool recursive)
         {
@@ -35,14 +35,14 @@ namespace Sharepoint.Console.StsAdm
             // First entry is the command name, parameters follow as name/value pairs
             for (int i = 1; i < args.Length; i += 2)
             {
-                // Reads args[i + 1] without a bounds check, so an odd count of parameters after
-                // the command name throws before any Run call.
-                dict.Add(args[i], args[i + 1]);
+                // A last parameter without a value is a flag, and gets an empty value.
+                dict.Add(args[i], (i + 1 < args.Length) ? args[i + 1] : "");
             }
 
             // Get command run method
             Type objType = this.stsAdmCmd.GetType();
-            object[] runArgs = new object[] { dict };
+            // Run takes the command name, the parameters and an output value.
+            object[] runArgs = new object[] { this.cmdName, dict, null };
             // Looks up a public method named Run by name only; if there are several overloads this
             // throws an ambiguous match exception.
             MethodInfo runMethod = objType.GetMethod("Run");
@@ -56,6 +56,7 @@ namespace Sharepoint.Console.StsAdm
                     // Invocation wraps errors from Run in a TargetInvocationException, so the
                     // inner exception carries the real message.
                     runMethod.Invoke(this.stsAdmCmd, runArgs);
+                    resultString = (string)runArgs[2];
                 }
                 catch (Exception ex)
                 {
@@ -68,7 +69,7 @@ namespace Sharepoint.Console.StsAdm
                         resultString = ex.Message;
                     }
                 }
-                // An empty string means Run completed without throwing; any return value of Run is
+                // The result is the output value of Run, or the error; any return value of Run is
                 // ignored.
                 return resultString;
             }
