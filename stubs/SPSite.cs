@@ -58,17 +58,14 @@ namespace Microsoft.SharePoint
         }
 
         /// <summary>
-        /// Opens the web at an absolute URL, or at one relative to the site.
+        /// Opens the web at an absolute URL, or at one relative to the site. A URL that names no
+        /// web gives a web that does not exist.
         /// </summary>
         public SPWeb OpenWeb(string strUrl)
         {
             string url = strUrl.Contains("://") ? strUrl : this.Url.TrimEnd('/') + "/" + strUrl.TrimStart('/');
             XElement web = this.element.Descendants("Web")
                 .FirstOrDefault(w => string.Equals(((string)w.Attribute("Url")).TrimEnd('/'), url.TrimEnd('/'), StringComparison.OrdinalIgnoreCase));
-            if (web == null)
-            {
-                throw new FileNotFoundException(string.Format("The web {0} could not be found.", strUrl));
-            }
             return new SPWeb(this, web);
         }
 

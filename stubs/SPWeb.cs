@@ -23,6 +23,11 @@ namespace Microsoft.SharePoint
             this.element = element;
         }
 
+        public bool Exists
+        {
+            get { return this.element != null; }
+        }
+
         public Guid ID
         {
             get { return (Guid)this.element.Attribute("ID"); }

@@ -117,11 +117,11 @@ namespace Sharepoint.Console.Tests
         [Fact]
         public void NavigateChangesTheActiveWeb()
         {
-            string output = new Shell().Run("Navigate projects\nConnect http://intranet\nNavigate projects\nGetActiveWebGuid\nNavigate http://intranet/nowhere\nexit\n");
+            string output = new Shell().Run("Navigate projects\nConnect http://intranet\nNavigate projects\nGetActiveWebGuid\nNavigate http://intranet/nowhere\nGetActiveWebGuid\nexit\n");
 
             Assert.Contains("No opened connection", output);
             Assert.Contains("Active site is projects\nSharepoint>" + Shell.ProjectsWebId, output);
-            Assert.Contains("Web site doesn't exist", output);
+            Assert.Contains("Web site doesn't exist\nSharepoint>" + Shell.ProjectsWebId, output);
         }
 
         [Fact]

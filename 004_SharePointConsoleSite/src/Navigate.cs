@@ -33,12 +33,17 @@ namespace SharePoint.Console.Site
             string url = args[1];
             if (SharepointConnection.Site != null)
             {
-                // Any exception from OpenWeb is reported as a missing site, and
-                // SharepointConnection.Web keeps its previous value because the assignment never
-                // runs.
+                // A web that does not exist, or any exception from OpenWeb, is reported as a
+                // missing site, and SharepointConnection.Web keeps its previous value.
                 try
                 {
-                    SharepointConnection.Web = SharepointConnection.Site.OpenWeb(url);
+                    Microsoft.SharePoint.SPWeb web = SharepointConnection.Site.OpenWeb(url);
+                    if (!web.Exists)
+                    {
+                        web.Dispose();
+                        return "Web site doesn't exist";
+                    }
+                    SharepointConnection.Web = web;
                     return string.Format("Active site is {0}", url);
                 }
                 catch
