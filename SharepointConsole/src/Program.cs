@@ -419,8 +419,7 @@ namespace Sharepoint.Console
 
         private static void disconnectBeforeExit(Connection conn)
         {
-            ISharepointCommande cmd = null;
-            cmd = new Disconnect();
+            ISharepointCommande cmd = new Disconnect();
             cmd.SharepointConnection = conn;
             cmd.Execute(null);
         }

@@ -22,9 +22,8 @@ namespace Sharepoint.Console.Search
             // categories yields whichever comes first; null when none matches.
             foreach (Category c in cc)
             {
-                foreach (object o in c.GetAllCrawledProperties())
+                foreach (CrawledProperty cp in c.GetAllCrawledProperties())
                 {
-                    CrawledProperty cp = (CrawledProperty)o;
                     // Exact, case-sensitive comparison.
                     if (cp.Name == propertyName)
                         return cp;

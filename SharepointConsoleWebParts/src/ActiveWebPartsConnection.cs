@@ -59,11 +59,10 @@ namespace Sharepoint.Console.WebParts
 
                     ConsumerConnectionPointCollection ccc = wpm.GetConsumerConnectionPoints(webPartConsumer);
 
-                    SPWebPartConnection conn = null;
-                        // Only index 0 of each collection is used, so a part with several
-                        // connection points is always wired through its first one, and one with
-                        // none makes this indexer throw.
-                        conn = wpm.SPConnectWebParts(webPartProvider, pcc[0],webPartConsumer,ccc[0]);
+                    // Only index 0 of each collection is used, so a part with several
+                    // connection points is always wired through its first one, and one with
+                    // none makes this indexer throw.
+                    wpm.SPConnectWebParts(webPartProvider, pcc[0],webPartConsumer,ccc[0]);
 
                     return "Webparts connected";
                 }
