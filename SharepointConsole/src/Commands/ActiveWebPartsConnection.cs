@@ -28,8 +28,8 @@ namespace Sharepoint.Console.Commands
             //An specified management object wasn't assigned a value
             SPLimitedWebPartManager mgr = null;
             //An specified value wasn't assigned to a web part object
-            WebPart editorWebPart = null;
-            WebPart searchWebPart = null;
+            WebPart consumerWebPart = null;
+            WebPart providerWebPart = null;
 
 
             try
@@ -42,24 +42,24 @@ namespace Sharepoint.Console.Commands
                 //init helper class
                 SharepointHelper h = new SharepointHelper();
                 // Both lookups match on exact title and return the first hit.
-                editorWebPart = h.GetWebPart(mgr, ConsumerWebPartTitel);
-                searchWebPart = h.GetWebPart(mgr, ProviderWebPartTitel);
+                consumerWebPart = h.GetWebPart(mgr, ConsumerWebPartTitel);
+                providerWebPart = h.GetWebPart(mgr, ProviderWebPartTitel);
 
                 //If we find both webparts, connect them
-                if ((editorWebPart != null) && (searchWebPart != null))
+                if ((consumerWebPart != null) && (providerWebPart != null))
                 {
-                    ProviderConnectionPointCollection searchWebPartProvider = mgr.GetProviderConnectionPoints(searchWebPart);
-                    ConsumerConnectionPointCollection queryWebPartConsumer = mgr.GetConsumerConnectionPoints(editorWebPart);
+                    ProviderConnectionPointCollection providerConnectionPoints = mgr.GetProviderConnectionPoints(providerWebPart);
+                    ConsumerConnectionPointCollection consumerConnectionPoints = mgr.GetConsumerConnectionPoints(consumerWebPart);
                     // The first connection point on each side is always used. A part with no
                     // points throws and the shell prints the error.
-                    mgr.SPConnectWebParts(searchWebPart, searchWebPartProvider[0], editorWebPart, queryWebPartConsumer[0]);
+                    mgr.SPConnectWebParts(providerWebPart, providerConnectionPoints[0], consumerWebPart, consumerConnectionPoints[0]);
 
                     return "Webparts connected";
                 }
                 else
                 {
                     // When both are missing, only the consumer name is reported.
-                    if(editorWebPart == null)
+                    if(consumerWebPart == null)
                         return string.Format("Webpart {0} not found", ConsumerWebPartTitel);
                     else
                         return string.Format("Webpart {0} not found", ProviderWebPartTitel);
