@@ -5,7 +5,8 @@ using Xunit;
 namespace Sharepoint.Console.Tests
 {
     /// <summary>
-    /// The shell's own jobs: start, scripts, prompt, recursion, quoting, connection and add-ins.
+    /// What the shell does itself: start, scripts, prompt, recursion, quoting, connection and
+    /// add-ins.
     /// </summary>
     public class ShellTests
     {
