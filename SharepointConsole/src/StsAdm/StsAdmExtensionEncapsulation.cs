@@ -86,15 +86,15 @@ namespace Sharepoint.Console.StsAdm
             {
                 Type objType = this.stsAdmCmd.GetType();
 
-                MethodInfo runMethod = objType.GetMethod("GetHelpMessage");
+                MethodInfo helpMethod = objType.GetMethod("GetHelpMessage");
                 
-                if (runMethod != null)
+                if (helpMethod != null)
                 {
                     // Execute method
                     object[] args = new object[] { this.cmdName };
                     // Passes the command name so one extension object can describe several
                     // registered commands.
-                    return (String)runMethod.Invoke(this.stsAdmCmd, args);
+                    return (String)helpMethod.Invoke(this.stsAdmCmd, args);
                 }
 
                 return ("Invalid command");
